@@ -1119,8 +1119,8 @@ public class StageManager : MonoBehaviour
         combo10 = ES3.Load("Combo10", "save/PMWsave00.es3", 35);
 
         masterVol = ES3.Load("MasterVol", "save/PMWsave00.es3", -10f);
-        bgmVol = ES3.Load("BgmVol", "save/PMWsave00.es3", 0f);
-        seVol = ES3.Load("SeVol", "save/PMWsave00.es3", 0f);
+        bgmVol = ES3.Load("BGMVol", "save/PMWsave00.es3", 0f);
+        seVol = ES3.Load("SEVol", "save/PMWsave00.es3", 0f);
         
 
     }

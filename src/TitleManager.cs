@@ -849,8 +849,6 @@ public class TitleManager : MonoBehaviour
         ES3.Save("Combo08", combo08, "save/PMWsave00.es3");
         ES3.Save("Combo09", combo09, "save/PMWsave00.es3");
         ES3.Save("Combo10", combo10, "save/PMWsave00.es3");
-        // The keys "BGMVol" and "SEVol" are written here, but LoadSystemFilse reads "BgmVol" and
-        // "SeVol".
         ES3.Save("MasterVol", masterVol, "save/PMWsave00.es3");
         ES3.Save("BGMVol", bgmVol, "save/PMWsave00.es3");
         ES3.Save("SEVol", seVol, "save/PMWsave00.es3");
@@ -929,8 +927,8 @@ public class TitleManager : MonoBehaviour
         combo09 = ES3.Load("Combo09", "save/PMWsave00.es3", 35);
         combo10 = ES3.Load("Combo10", "save/PMWsave00.es3", 35);
         masterVol = ES3.Load("MasterVol", "save/PMWsave00.es3", -10.0f);
-        bgmVol = ES3.Load("BgmVol", "save/PMWsave00.es3", 0.0f);
-        seVol = ES3.Load("SeVol", "save/PMWsave00.es3", 0.0f);
+        bgmVol = ES3.Load("BGMVol", "save/PMWsave00.es3", 0.0f);
+        seVol = ES3.Load("SEVol", "save/PMWsave00.es3", 0.0f);
     }
 
     /// <summary>
