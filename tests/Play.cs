@@ -51,6 +51,29 @@ public sealed class Play : IDisposable
         Run(wait);
     }
 
+    /// <summary>Starts stage n from save slot 1; its talk counts as seen unless talk is set.</summary>
+    public StageManager Stage(int n, bool talk = false, params (string key, object value)[] save)
+    {
+        var values = new List<(string, object)> { ("Stage", n) };
+        if (!talk) values.Add(("Kidoku" + n, true));
+        values.AddRange(save);
+        Save(1, values.ToArray());
+        Engine.LoadScene("Stage" + n.ToString("00"));
+        Run(3);
+        return Get<StageManager>();
+    }
+
+    /// <summary>Takes the scene's enemies out, so one job can be watched alone.</summary>
+    public void NoEnemies()
+    {
+        foreach (GameObject go in Engine.Objects.Where(o => o.GetComponent<Enemy>() != null).ToArray()) UnityEngine.Object.Destroy(go);
+        Run(1);
+    }
+
+    public static PlayerMiko Miko => Find("PlayerMiko").GetComponent<PlayerMiko>();
+
+    public static string Anim(Component c) => c.GetComponent<Spine.Unity.SkeletonAnimation>().state.GetCurrent(0)?.Animation.Name;
+
     public static T Get<T>()
     {
         foreach (GameObject go in Engine.Objects)

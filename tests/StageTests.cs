@@ -1,0 +1,150 @@
+using System.Linq;
+using UnityEngine;
+using UnityStub;
+using Xunit;
+
+/// <summary>The stage jobs (S1-S19), each through a stage scene of the start.</summary>
+public class StageTests
+{
+    [Fact]
+    public void StageStartLoadsTheSaveFillsTheHudAndRespawnsAtTheCheckpoint()
+    {
+        using var p = new Play(null);
+        StageManager sm = p.Stage(6, false, ("Check", 1), ("SaveX", 40f), ("SaveY", 0f), ("Zanki", 2), ("Score", 9000), ("Supachi", 1234));
+        Assert.Equal("STAGE 6", sm.stageNo.text);
+        Assert.Equal("x2", sm.TxtZanki.text);
+        Assert.Equal(" 9000", sm.TxtScore.text);
+        Assert.Equal(" 1234", sm.supaTxt.text);
+        Assert.Equal("100/100\n\nAtkLv 1.00", sm.status.text);
+        Assert.Equal((355 + 6 * 5) * 30 + 3600 - 3, sm.stageTime);
+        Assert.Equal("504", sm.TxtTime.text);
+        Assert.True(sm.stageTxt.gameObject.activeSelf);
+        Assert.Equal("txt_stageStart", sm.stageTxt.sprite.name);
+        Assert.Equal(40f, Play.Miko.transform.position.x);
+        p.Run(30);
+        Assert.Equal(0.8f, Play.Miko.transform.position.y, 2);
+        Assert.Equal(1f, Play.Find("HpGauge").GetComponent<UnityEngine.UI.Image>().fillAmount);
+
+        sm = p.Stage(6, false, ("Zanki", 0));
+        Assert.Equal("x3", sm.TxtZanki.text);
+        Assert.Equal(" 0", sm.TxtScore.text);
+        Assert.Equal((3, 0, 0), (Play.Load(1, "Zanki", 0), Play.Load(1, "Score", -1), Play.Load(1, "Check", -1)));
+        Assert.Equal(0f, Play.Miko.transform.position.x);
+    }
+
+    [Fact]
+    public void PlayerRunsWalksJumpsFallsOffLedgesAndFaces()
+    {
+        using var p = new Play(null);
+        p.Stage(2);
+        p.NoEnemies();
+        PlayerMiko miko = Play.Miko;
+        float x = miko.transform.position.x;
+        p.Run(30, "Dright");
+        Assert.InRange(miko.transform.position.x - x, 2.7f, 2.9f);
+        Assert.Equal("dash", Play.Anim(miko));
+        x = miko.transform.position.x;
+        p.Run(30, "Dright", "LB");
+        Assert.InRange(miko.transform.position.x - x, 1.7f, 1.9f);
+        Assert.Equal("walk", Play.Anim(miko));
+        p.Run(3, "Dleft");
+        Assert.Equal(-1f, miko.GetComponent<Spine.Unity.SkeletonAnimation>().skeleton.ScaleX);
+        p.Run(10);
+        p.Tap("A", 8);
+        Assert.Equal("jump", Play.Anim(miko));
+        Assert.True(miko.transform.position.y > 2f);
+        p.Run(30);
+        Assert.True(miko.isGround);
+        Assert.Equal(0.8f, miko.transform.position.y, 2);
+
+        miko.transform.position = new Vector3(29, 2.3f, 0);
+        p.Run(10);
+        p.Run(20, "Dright");
+        Assert.True(miko.jump && !miko.isGround);
+        Assert.InRange(miko.transform.position.y, 1f, 2.2f);
+        p.Run(30);
+        Assert.True(miko.transform.position.x > 30.5f);
+        Assert.Equal(0.8f, miko.transform.position.y, 2);
+    }
+
+    [Fact]
+    public void AttacksChainHurtEnemiesScoreWithTheComboAndStopTime()
+    {
+        using var p = new Play(null);
+        StageManager sm = p.Stage(2);
+        Enemy enemy = Play.Get<Enemy>();
+        foreach (Enemy other in Engine.Objects.Select(o => o.GetComponent<Enemy>()).Where(e => e != null && e != enemy).ToArray())
+            Object.Destroy(other.gameObject);
+        enemy.transform.position = new Vector3(1.3f, 0, 0);
+        enemy.hp = 100;
+        p.Run(1);
+        bool stopped = false;
+        for (int i = 0; i < 3; i++)
+        {
+            p.Run(1, "X");
+            for (int f = 0; f < 10; f++)
+            {
+                p.Run(1);
+                stopped |= Time.timeScale == 0;
+            }
+        }
+        Assert.Equal(100 - 10 - 10 - 15, enemy.hp);
+        Assert.Equal(50 + 51 + 104, Play.Miko.score);
+        Assert.Equal("3HIT\n　COMBO!", sm.hitText.text);
+        Assert.Equal("SCORE BONUS x1.06", sm.scoreBonusText.text);
+        Assert.True(stopped);
+        Assert.True(sm.comboLimitObj.activeSelf);
+
+        p.Run(30);
+        p.Tap("A", 6);
+        p.Tap("X", 2);
+        Assert.Equal("atkJump01", Play.Anim(Play.Miko));
+        p.Run(sm.maxComboLim);
+        Assert.False(sm.comboLimitObj.activeSelf);
+    }
+
+    [Fact]
+    public void SkillsSpendMpSummonTheHelperAndBurstOutOfDamage()
+    {
+        using var p = new Play(null);
+        StageManager sm = p.Stage(2);
+        p.NoEnemies();
+        PlayerMiko miko = Play.Miko;
+        p.Run(200);
+        Assert.Equal("200%", sm.spText.text);
+        Assert.True(Play.Find("SpGaugeFull").GetComponent<UnityEngine.UI.Image>().color.a > 0.1f);
+        p.Tap("Y", 2);
+        Assert.Equal("skill01", Play.Anim(miko));
+        Assert.Equal(150, miko.mp);
+        p.Run(30);
+        p.Run(1, "Ddown", "Y");
+        p.Run(2);
+        Assert.Equal("skill02", Play.Anim(miko));
+        p.Run(120);
+        p.Run(1, "Dup", "Y");
+        p.Run(3);
+        Assert.Equal("summon", Play.Anim(miko));
+        bool helperAttacked = false;
+        for (int f = 0; f < 40; f++)
+        {
+            p.Run(1);
+            helperAttacked |= Play.Named("Atk35P(Clone)").Any();
+        }
+        Assert.True(helperAttacked);
+        Assert.Single(Play.Named("35P(Clone)"));
+        p.Run(120);
+        Assert.Empty(Play.Named("35P(Clone)"));
+
+        p.Run(120);
+        p.Tap("A", 4);
+        p.Tap("Y", 2);
+        Assert.Equal("skillJump", Play.Anim(miko));
+        p.Run(60);
+        int mp = miko.mp;
+        miko.dmgCnt = 10;
+        p.Run(1, "Y");
+        Assert.Equal(12, miko.atkLevel);
+        Assert.Equal(mp - 100, miko.mp);
+        Assert.Equal(0, miko.dmgCnt);
+    }
+}
