@@ -147,4 +147,107 @@ public class StageTests
         Assert.Equal(mp - 100, miko.mp);
         Assert.Equal(0, miko.dmgCnt);
     }
+
+    static GameObject Spawn(string prefab, Vector3 at) =>
+        Object.Instantiate((GameObject)Resources.Load("Prefabs/" + prefab), at, Quaternion.identity);
+
+    [Fact]
+    public void GuardCostsHpAndMpAndJustGuardRestores()
+    {
+        using var p = new Play(null);
+        p.Stage(2);
+        p.NoEnemies();
+        PlayerMiko miko = Play.Miko;
+        miko.mp = 100;
+        p.Run(10, "RB");
+        Assert.Equal("guard", Play.Anim(miko));
+        Spawn("Effects/EAtkS", miko.transform.position);
+        p.Run(2, "RB");
+        Assert.Equal((98, 90), (miko.hp, miko.mp));
+        Assert.Equal(0, miko.dmgCnt);
+
+        p.Run(30);
+        miko.hp = 50;
+        int score = miko.score;
+        p.Run(1, "RB");
+        Spawn("Effects/EAtkM", miko.transform.position);
+        p.Run(2, "RB");
+        Assert.Equal((52, 200, score + 500), (miko.hp, miko.mp, miko.score));
+        Assert.True(p.Printed("se31_justGuard"));
+    }
+
+    [Fact]
+    public void DamageFromBodiesFireLavaSandAndHashiShowsOnTheGaugeAndFace()
+    {
+        using var p = new Play(null);
+        StageManager sm = p.Stage(2);
+        p.NoEnemies();
+        PlayerMiko miko = Play.Miko;
+        Scenes.Enemy(1, 0.5f, false);
+        p.Run(3);
+        Assert.Equal(90, miko.hp);
+        Assert.Equal("damage", Play.Anim(miko));
+        Assert.Equal(0.9f, Play.Find("HpGauge").GetComponent<UnityEngine.UI.Image>().fillAmount, 3);
+        Assert.Equal("faceIcon100", sm.ImgFace.sprite.name);
+        p.NoEnemies();
+        p.Run(30);
+
+        Spawn("Effects/trapFire", miko.transform.position + Vector3.down * 0.5f);
+        p.Run(2);
+        Assert.Equal(86, miko.hp);
+        p.Run(60);
+        int hp = miko.hp;
+        miko.transform.position = new Vector3(Play.Find("Lava").transform.position.x, 0.8f, 0);
+        p.Run(2);
+        Assert.Equal(hp - 20, miko.hp);
+        miko.transform.position = new Vector3(20, 0.8f, 0);
+        miko.hp = 25;
+        p.Run(40);
+        Assert.Equal("faceIcon30", sm.ImgFace.sprite.name);
+
+        miko.transform.position = new Vector3(45, 0.8f, 0);
+        p.Run(10);
+        Assert.Equal(0.6f, miko.sandIn);
+        float x = miko.transform.position.x;
+        p.Run(30, "Dright");
+        Assert.InRange(miko.transform.position.x - x, 1.5f, 1.8f);
+        p.Run(30, "Dright");
+        Assert.Equal(1f, miko.sandIn);
+
+        miko.transform.position = new Vector3(71, 2.5f, 0);
+        p.Run(4);
+        Assert.Equal(-4f, miko.GetComponent<Rigidbody>().linearVelocity.y, 1);
+    }
+
+    [Fact]
+    public void DeathCostsALifeReloadsOrEndsTheGameAndTimeRunningOutKills()
+    {
+        using var p = new Play(null);
+        StageManager sm = p.Stage(2, false, ("Zanki", 2), ("Score", 55000));
+        PlayerMiko miko = Play.Miko;
+        miko.hp = 0;
+        p.Run(2);
+        Assert.Equal((1, "down", "dead"), (miko.zanki, Play.Anim(miko), miko.tag));
+        Assert.Equal("txt_shike", sm.stageTxt.sprite.name);
+        Assert.True(sm.fadeOutStage.gameObject.activeSelf);
+        p.Run(120);
+        Assert.True(p.Printed("scene Stage02 loaded"));
+        Assert.Equal(1, Play.Load(1, "Zanki", 0));
+
+        sm = Play.Get<StageManager>();
+        p.Run(2);
+        Play.Miko.hp = 0;
+        p.Run(2);
+        Assert.Equal("txt_zenLos", sm.stageTxt.sprite.name);
+        p.Run(120);
+        Assert.True(p.Printed("scene Title loaded"));
+        Assert.Equal((55000, 2), (Play.Load(0, "Hi06", 0), Play.Load(0, "Cstage06", 0)));
+        Assert.Equal(50000, Play.Load(0, "Hi07", 0));
+
+        sm = p.Stage(3);
+        sm.stageTime = 2;
+        p.Run(4);
+        Assert.Equal("txt_timeOver", sm.stageTxt.sprite.name);
+        Assert.Equal(0, Play.Miko.hp);
+    }
 }
