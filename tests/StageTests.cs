@@ -250,4 +250,207 @@ public class StageTests
         Assert.Equal("txt_timeOver", sm.stageTxt.sprite.name);
         Assert.Equal(0, Play.Miko.hp);
     }
+
+    /// <summary>Puts one enemy at the given distance to the player's right and reports what it
+    /// spawned and how far it moved and rose over the frames.</summary>
+    static (string[] spawned, float moved, float rose) Watch(Play p, int stage, int enemyNo, float distance, int frames)
+    {
+        p.Stage(stage);
+        p.NoEnemies();
+        Play.Miko.hp = Play.Miko.mhp = 100000;
+        Enemy enemy = Scenes.Enemy(enemyNo, Play.Miko.transform.position.x + distance, false);
+        var seen = new System.Collections.Generic.HashSet<string>();
+        float x = enemy.transform.position.x, rose = 0;
+        for (int f = 0; f < frames; f++)
+        {
+            p.Run(1);
+            foreach (GameObject go in Engine.Objects) seen.Add(go.name);
+            rose = System.Math.Max(rose, enemy.transform.position.y);
+        }
+        return (seen.ToArray(), x - enemy.transform.position.x, rose);
+    }
+
+    [Theory]
+    [InlineData(3, 4f, "BazShot(Clone)")]
+    [InlineData(10, 1.5f, "EAtkS(Clone)")]
+    [InlineData(11, 5f, "Tame01(Clone) Tama01(Clone)")]
+    [InlineData(12, 8f, "ufoShot(Clone)")]
+    [InlineData(13, 2f, "EAtkM(Clone)")]
+    [InlineData(14, 5f, "GolemJab(Clone) GolemStraight(Clone) GolemKick(Clone) GolemHummer(Clone) EAtkSboss(Clone) EAtkMboss(Clone) EAtkHboss(Clone)")]
+    public void EnemiesAttackWithTheirOwnPatterns(int enemyNo, float distance, string spawns)
+    {
+        using var p = new Play(null);
+        var (spawned, _, _) = Watch(p, 2, enemyNo, distance, 600);
+        foreach (string name in spawns.Split(' ')) Assert.Contains(name, spawned);
+    }
+
+    [Fact]
+    public void WalkersHoppersWizardAndFinalBossMoveAndShootByType()
+    {
+        using var p = new Play(null);
+        Assert.InRange(Watch(p, 2, 1, 8, 150).moved, 2f, 8f);
+        Assert.InRange(Watch(p, 2, 2, 8, 150).moved, 0.3f, 1.2f);
+        Assert.True(Watch(p, 2, 4, 8, 150).rose > 1f);
+        var wizard = Watch(p, 5, 15, 4, 900).spawned;
+        Assert.Contains(wizard, n => n == "ShotRed(Clone)" || n == "ShotBlue(Clone)" || n == "ShotBeam(Clone)");
+        Assert.Contains("WarpEf(Clone)", wizard);
+        var peko = Watch(p, 10, 16, 4, 900).spawned;
+        Assert.Contains(peko, n => n == "EAtkM(Clone)" || n == "Tama01(Clone)" || n == "EAtkH(Clone)" || n == "ShotBeam(Clone)");
+    }
+
+    [Fact]
+    public void RanksScaleEnemiesKillsDropItemsPatrolsTurnAndBossesOpenTheGoal()
+    {
+        using var p = new Play(null);
+        StageManager sm = p.Stage(1, false, ("Rank", 3));
+        Assert.All(Engine.Objects.Select(o => o.GetComponent<Enemy>()).Where(e => e != null && !e.boss), e => Assert.Equal(60, e.mHp));
+
+        sm = p.Stage(1);
+        Enemy walker = Engine.Objects.Select(o => o.GetComponent<Enemy>()).First(e => e != null && !e.haikai);
+        walker.hp = 0;
+        p.Run(3);
+        Assert.Contains(Engine.Objects, o => o.name.StartsWith("drop_superChat") || o.name.StartsWith("item_potato"));
+        p.Run(20);
+        Assert.True(walker.gameObject == null || !Engine.Objects.Contains(walker.gameObject));
+
+        Play.Miko.transform.position = new Vector3(48, 0.8f, 0);
+        Enemy patrol = Engine.Objects.Select(o => o.GetComponent<Enemy>()).First(e => e != null && e.haikai);
+        var sides = new System.Collections.Generic.List<float>();
+        for (int f = 0; f < 900; f++)
+        {
+            p.Run(1);
+            if (sides.Count == 0 || sides[^1] != patrol.LR) sides.Add(patrol.LR);
+            Assert.InRange(patrol.transform.position.x, 51f, 61f);
+        }
+        Assert.True(sides.Count >= 3);
+
+        Enemy boss = Engine.Objects.Select(o => o.GetComponent<Enemy>()).First(e => e != null && e.boss);
+        Play.Miko.transform.position = new Vector3(128, 0.8f, 0);
+        p.Run(5);
+        Assert.True(sm.caution.activeSelf);
+        Assert.True(Play.Find("BossGauge").activeSelf);
+        Assert.True(p.Printed("sound BgmManager: bgm2_boss"));
+        Assert.False(Play.Find("GoSign") != null);
+        boss.hp = 0;
+        p.Run(3);
+        Assert.True(sm.goalFlag);
+        Assert.True(sm.GoImage.activeSelf);
+        Assert.False(sm.GoalObject.activeSelf);
+    }
+
+    [Fact]
+    public void MoneyAddsScoreAndSupachiAndThePotatoHealsAndGivesALife()
+    {
+        using var p = new Play(null);
+        StageManager sm = p.Stage(2);
+        p.NoEnemies();
+        PlayerMiko miko = Play.Miko;
+        Spawn("Items/drop_superChat1000", miko.transform.position);
+        p.Run(5);
+        Assert.Equal((1000, 1000), (miko.score, miko.supachi));
+        Assert.True(p.Printed("se21_money"));
+        Assert.DoesNotContain(Engine.Objects, o => o.name.StartsWith("drop_"));
+        Assert.Equal(" 1000", sm.supaTxt.text);
+        miko.hp = 40;
+        Spawn("Items/item_potato", miko.transform.position);
+        p.Run(5);
+        Assert.Equal((100, 4, 6000), (miko.hp, miko.zanki, miko.score));
+    }
+
+    /// <summary>Beats the checkpoint 35P with ground attacks.</summary>
+    static Save35p BeatCheckpoint(Play p)
+    {
+        Save35p save = Play.Find("Save35p").GetComponent<Save35p>();
+        Play.Miko.transform.position = new Vector3(39, 0.8f, 0);
+        for (int i = 0; i < 8 && save.hp > 0; i++) p.Tap("X", 15);
+        p.Run(2);
+        return save;
+    }
+
+    [Fact]
+    public void Checkpoint35pRecordsTheCheckpointWakesDancesAndOpensTheShop()
+    {
+        using var p = new Play(null);
+        StageManager sm = p.Stage(2);
+        p.NoEnemies();
+        Save35p save = BeatCheckpoint(p);
+        Assert.Equal(0f, save.hp);
+        Assert.Equal(1, sm.checkPoint);
+        Assert.Equal("ShopIn", save.tag);
+        Assert.Equal("wakeUp", Play.Anim(save));
+        p.Run(20);
+        Assert.Equal("dance", Play.Anim(save));
+        Assert.Equal((40f, 0f), (sm.saveX, sm.saveY));
+    }
+
+    [Fact]
+    public void ShopKeepsTheTimeSellsForSupachiAndReturnsToTheStage()
+    {
+        using var p = new Play(null);
+        StageManager sm = p.Stage(2, false, ("Supachi", 3000));
+        p.NoEnemies();
+        BeatCheckpoint(p);
+        Play.Miko.transform.position = new Vector3(40, 0.8f, 0);
+        p.Run(2, "Dup");
+        Assert.True(sm.shopCnt > 0);
+        int time = sm.stageTime;
+        p.Run(121);
+        Assert.True(p.Printed("scene Shop loaded"));
+        sm = Play.Get<StageManager>();
+        p.Run(30);
+        Assert.Equal(time, sm.stageTime);
+        var keeper = Play.Get<Shop35P>();
+        Assert.StartsWith("35P\n「すぱちがあれば", keeper.shopTxt.text);
+        Play.Miko.transform.position = new Vector3(7, 0.8f, 0);
+        p.Run(2);
+        Assert.StartsWith("35P\n「そこに気づくとは", keeper.shopTxt.text);
+
+        PlayerMiko miko = Play.Miko;
+        miko.hp = 50;
+        miko.transform.position = new Vector3(4, 0.8f, 0);
+        p.Run(2);
+        p.Tap("A", 20);
+        Assert.Equal((1000, 60), (miko.supachi, miko.hp));
+        Assert.DoesNotContain(Engine.Objects, o => o.name == "ShopItem0");
+        p.Tap("A", 20);
+        Assert.Equal(1000, miko.supachi);
+
+        miko.transform.position = new Vector3(-2.5f, 0.8f, 0);
+        p.Run(30, "Dleft");
+        Assert.StartsWith("35P\n「そっちは出口だよ", keeper.shopTxt.text);
+        p.Run(125);
+        Assert.True(p.Printed("scene Stage02 loaded"));
+        sm = Play.Get<StageManager>();
+        Assert.InRange(sm.stageTime, time - 40, time - 1);
+        Assert.Equal(40f, Play.Miko.transform.position.x);
+        Assert.Equal(1000, Play.Miko.supachi);
+    }
+
+    [Fact]
+    public void PauseStopsTimeAndItsMenuResumesOrGoesToTheTitle()
+    {
+        using var p = new Play(null);
+        StageManager sm = p.Stage(2);
+        p.Tap("ST", 10);
+        int time = sm.stageTime;
+        p.Run(30);
+        Assert.True(sm.pause);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(sm.pauseBg.activeSelf);
+        Assert.Equal(time, sm.stageTime);
+        p.Tap("B", 10);
+        Assert.False(sm.pause);
+        Assert.Equal(1f, Time.timeScale);
+        p.Tap("ST", 10);
+        p.Tap("Ddown", 10);
+        Assert.Equal(-51f, ((RectTransform)Play.Find("PauseCursor").transform).anchoredPosition.y);
+        p.Tap("Dup", 10);
+        Assert.Equal(0, sm.pauseY);
+        p.Tap("A", 10);
+        Assert.False(sm.pause);
+        p.Tap("ST", 10);
+        p.Tap("Ddown", 10);
+        p.Tap("A", 122);
+        Assert.True(p.Printed("scene Title loaded"));
+    }
 }
