@@ -453,4 +453,80 @@ public class StageTests
         p.Tap("A", 122);
         Assert.True(p.Printed("scene Title loaded"));
     }
+
+    /// <summary>Presses A until the talk is over: one press shows the whole line, the next advances.</summary>
+    static void TalkThrough(Play p, StageManager sm)
+    {
+        for (int i = 0; i < 80 && (sm.talkEvent || sm.EndingTalk); i++) p.Tap("A", 11);
+    }
+
+    [Fact]
+    public void TalkTypesItsLinesWithPortraitsAndEndsWithTheBannerOncePerLap()
+    {
+        using var p = new Play(null);
+        StageManager sm = p.Stage(1, true);
+        Assert.True(p.Printed("sound BgmManager: bgm4_talk"));
+        p.Run(35);
+        Assert.True(sm.TalkObj.activeSelf);
+        Assert.Equal("ぺこら\n「ぺー", sm.talkText.text);
+        Assert.Equal("tachie_usada03", sm.standPeko.sprite.name);
+        Assert.Equal(0.5f, sm.standMiko.color.r);
+        p.Tap("A", 11);
+        Assert.Equal("ぺこら\n「ぺーこぺこぺこぺこ！！\n よく来たぺこね、みこ先輩！！」\n", sm.talkText.text);
+        p.Tap("A", 3);
+        Assert.Equal(1, sm.talkNo);
+        Assert.Equal("み", sm.talkText.text);
+        Assert.Equal(1f, sm.standMiko.color.r);
+        TalkThrough(p, sm);
+        Assert.False(sm.TalkObj.activeSelf);
+        Assert.True(sm.stageTxt.gameObject.activeSelf);
+        Assert.Contains("bgm1_stage", p.Lines.Last(l => l.Contains("BgmManager")));
+        Assert.True(sm.kidoku[1]);
+        Play.Miko.hp = 0;
+        p.Run(125);
+        Assert.True(Play.Load(1, "Kidoku1", false));
+        Assert.False(Play.Get<StageManager>().talkEvent);
+
+        sm = p.Stage(1, true, ("Rank", 2), ("Kidoku1", false));
+        p.Run(30);
+        p.Tap("A", 2);
+        Assert.Contains("また来たぺこね", sm.talkText.text);
+        TalkThrough(p, sm);
+        Assert.Equal(6, sm.talkNo);
+    }
+
+    /// <summary>Walks the player into the goal once the boss is down, then waits for the result.</summary>
+    static StageManager Clear(Play p, int stage, params (string, object)[] save)
+    {
+        StageManager sm = p.Stage(stage, false, save);
+        p.NoEnemies();
+        sm.goalFlag = true;
+        p.Run(2);
+        Play.Miko.transform.position = new Vector3(149, 0.8f, 0);
+        p.Run(70);
+        return sm;
+    }
+
+    [Fact]
+    public void GoalShowsTheResultThenSavesAndLoadsTheNextStageAndTheTrialEndsAfterStage2()
+    {
+        using var p = new Play(null);
+        StageManager sm = Clear(p, 1, ("Zanki", 3), ("StageMaxHit", 20));
+        Assert.True(sm.result.activeSelf);
+        Assert.True(sm.pressA.gameObject.activeSelf);
+        int timeBonus = Mathf.CeilToInt(sm.stageTime / 30) * 100;
+        string[] lines = sm.resultTxt.text.Split('\n');
+        Assert.Equal(new[] { "30000", timeBonus.ToString(), "30000", "10000", "100000", "" }, lines.Take(6));
+        Assert.Equal(170000 + timeBonus, int.Parse(lines[6]));
+        p.Tap("A", 125);
+        Assert.True(p.Printed("scene Stage02 loaded"));
+        Assert.Equal(2, Play.Load(1, "Stage", 0));
+        Assert.Equal(170000 + timeBonus, Play.Load(1, "Score", 0));
+
+        Clear(p, 2, ("Score", 150000), ("Supachi", 9000));
+        p.Tap("A", 125);
+        Assert.True(p.Printed("scene Title loaded"));
+        Assert.Equal((1, 0, 0), (Play.Load(1, "Stage", 0), Play.Load(1, "Score", -1), Play.Load(1, "Supachi", -1)));
+        Assert.True(Play.Load(0, "Hi01", 0) > 150000);
+    }
 }
