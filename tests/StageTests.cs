@@ -529,4 +529,123 @@ public class StageTests
         Assert.Equal((1, 0, 0), (Play.Load(1, "Stage", 0), Play.Load(1, "Score", -1), Play.Load(1, "Supachi", -1)));
         Assert.True(Play.Load(0, "Hi01", 0) > 150000);
     }
+
+    [Fact]
+    public void FinalBossLeadsToTheEndingTalkStaffRollPayoutAndNextLap()
+    {
+        using var p = new Play(null);
+        StageManager sm = p.Stage(10, false, ("Score", 200000), ("Supachi", 0), ("StageMaxHit", 10));
+        Enemy peko = Engine.Objects.Select(o => o.GetComponent<Enemy>()).First(e => e != null && e.enemyNo == 16);
+        foreach (Enemy e in Engine.Objects.Select(o => o.GetComponent<Enemy>()).Where(e => e != null && e != peko).ToArray())
+            Object.Destroy(e.gameObject);
+        peko.hp = 0;
+        p.Run(2);
+        Assert.True(sm.EndingTalk);
+        TalkThrough(p, sm);
+        Assert.True(p.Printed("text TalkText: ぺこら / 「負けたぺこ～！！」"));
+        Assert.True(p.Printed("2周目で待ってるぺこ"));
+        Assert.Equal(16, sm.talkNo);
+        Assert.True(sm.staffRoll);
+        Assert.True(sm.endRoll.activeSelf);
+        Assert.Contains("bgm0_title", p.Lines.Last(l => l.Contains("BgmManager")));
+        int roll = sm.rollCnt;
+        p.Run(100);
+        Assert.Equal(roll + 200, sm.rollCnt);
+        int frames = 0;
+        for (; sm.rollCnt < 3000; frames++) p.Run(1, "Return");
+        Assert.InRange(frames, 300, 380);
+        p.Run(12);
+        Assert.Equal(3010, sm.rollCnt);
+        Assert.True(sm.staffOya.transform.position.y > 1000);
+        int bonus = 100 * 300 + Mathf.CeilToInt(sm.stageTime / 30) * 100 + 3 * 10000 + 10 * 500 + 100000;
+        p.Tap("A", 2);
+        Assert.True(p.Printed("scene Title loaded"));
+        Assert.Equal((2, 1, 200000 + bonus), (Play.Load(1, "Rank", 0), Play.Load(1, "Stage", 0), Play.Load(1, "Score", 0) - peko.score));
+        Assert.Equal(Mathf.FloorToInt(bonus * 0.1f) + 50000, Play.Load(1, "Supachi", 0));
+        Assert.False(Play.Load(1, "Kidoku10", true));
+    }
+
+    [Fact]
+    public void TrapsAndTerrainRunTheirCycles()
+    {
+        using var p = new Play(null);
+        StageManager sm = p.Stage(2);
+        p.NoEnemies();
+        PlayerMiko miko = Play.Miko;
+        miko.hp = miko.mhp = 100000;
+        var fires = new System.Collections.Generic.HashSet<GameObject>();
+        miko.transform.position = new Vector3(30, 0.8f, 0);
+        for (int f = 0; f < 241; f++)
+        {
+            p.Run(1);
+            fires.UnionWith(Play.Named("trapFire(Clone)"));
+        }
+        Assert.True(fires.Count >= 2);
+        Assert.True(p.Printed("se30_fire"));
+
+        miko.transform.position = new Vector3(75, 0.8f, 0);
+        bool rock = false;
+        for (int f = 0; f < 60; f++)
+        {
+            p.Run(1);
+            rock |= Play.Named("IwaTrap(Clone)").Any();
+        }
+        Assert.True(rock);
+        Assert.True(p.Printed("se34_shot") && p.Printed("se19_break"));
+        Assert.Contains(Engine.Objects, o => o.name == "TankDead(Clone)");
+
+        Transform blade = Play.Find("TrapYaiba").transform, lava = Play.Find("Lava").transform, yuka = Play.Find("Yuka").transform;
+        float bladeY = blade.position.y, lavaX = lava.position.x, yukaX = yuka.position.x;
+        miko.transform.position = new Vector3(yukaX, 2.4f, 0);
+        p.Run(40);
+        Assert.NotNull(miko.transform.parent);
+        Assert.InRange(miko.transform.position.x - yuka.position.x, -0.2f, 0.2f);
+        Assert.True(System.Math.Abs(yuka.position.x - yukaX) > 0.5f);
+        Assert.NotEqual(bladeY, blade.position.y);
+        Assert.InRange(blade.position.y, 2.5f, 2.5f + 0.02f * 60);
+        Assert.NotEqual(0f, blade.eulerAngles.z);
+        Assert.NotEqual(lavaX, lava.position.x);
+        p.Tap("A", 8);
+        Assert.Null(miko.transform.parent);
+
+        p.Stage(1);
+        var sign = Play.Get<Tutorial>();
+        Play.Miko.transform.position = new Vector3(3, 0.8f, 0);
+        p.Run(12);
+        Assert.Equal(1f, sign.GetComponent<Renderer>().material.color.a, 3);
+        Play.Miko.transform.position = new Vector3(8, 0.8f, 0);
+        p.Run(12);
+        Assert.Equal(0f, sign.GetComponent<Renderer>().material.color.a, 3);
+    }
+
+    [Fact]
+    public void EffectsAndShotsLiveByTheirCountersAndFreezeOnPauseAndHitStop()
+    {
+        using var p = new Play(null);
+        StageManager sm = p.Stage(2);
+        p.NoEnemies();
+        var at = new Vector3(20, 5, 0);
+        string[] prefabs = { "AtkS", "SlashAtk01", "Tama01", "ShotRed", "ShotBlue", "ShotBeam", "efGurad", "GolemJab" };
+        var spawned = prefabs.Select(n => Spawn("Effects/" + n, at)).ToList();
+        var sakura = new GameObject("Sakura");
+        sakura.AddComponent<UnityEngine.UI.Image>();
+        sakura.AddComponent<SakuraObj>().cnt = 20;
+        spawned.Add(sakura);
+        sm.FadeSkill();
+        p.Run(1);
+        Vector3 shot = spawned[2].transform.position;
+        sm.HitStop(20);
+        p.Run(19);
+        Assert.All(spawned, go => Assert.Contains(go, Engine.Objects));
+        Assert.Equal(shot, spawned[2].transform.position);
+        p.Tap("ST", 60);
+        Assert.All(spawned, go => Assert.Contains(go, Engine.Objects));
+        Assert.True(sm.fadeSkill.gameObject.activeSelf);
+        Assert.True(sm.stageTxt.gameObject.activeSelf);
+        p.Tap("B", 130);
+        Assert.All(spawned, go => Assert.DoesNotContain(go, Engine.Objects));
+        Assert.False(sm.fadeSkill.gameObject.activeSelf);
+        Assert.False(sm.stageTxt.gameObject.activeSelf);
+        Assert.False(sm.fadeInStage.gameObject.activeSelf);
+    }
 }
