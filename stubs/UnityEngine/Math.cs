@@ -144,7 +144,7 @@ namespace UnityEngine
             }
         }
 
-        static float Wrap(float a) { a %= 360f; return a < 0 ? a + 360f : a; }
+        static float Wrap(float a) { a %= 360f; if (a < 0) a += 360f; return a > 359.999f ? 0f : a; }
     }
 
     public static class Mathf
