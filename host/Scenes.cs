@@ -233,11 +233,11 @@ public static class Scenes
     /// <summary>The enemy set of each stage: (enemyNo, x) pairs, then the boss near the goal.</summary>
     static readonly int[][] enemies =
     {
-        new[] { 1, 12, 1, 20, 2, 110 }, new[] { 1, 12, 3, 20, 4, 110 }, new[] { 1, 12, 12, 110 },
+        new[] { 1, 12 }, new[] { 1, 12, 3, 20, 4, 110 }, new[] { 1, 12, 12, 110 },
         new[] { 2, 12, 4, 110 }, new[] { 3, 12, 12, 110 }, new[] { 1, 12, 13, 110 }, new[] { 4, 12, 10, 110 },
         new[] { 12, 12, 3, 110 }, new[] { 1, 12, 2, 110 }, new[] { 1, 12 },
     };
-    static readonly int[] bosses = { 10, 11, 13, 14, 15, 11, 14, 13, 15, 16 };
+    static readonly int[] bosses = { 1, 11, 13, 14, 15, 11, 14, 13, 15, 16 };
 
     static void Stage(int n)
     {
@@ -265,14 +265,14 @@ public static class Scenes
         Zone("Rev", 52, 0.5f, 0.5f, 1, "rev");
         Enemy(1, 56, false).haikai = true;
         Zone("Rev", 60, 0.5f, 0.5f, 1, "rev");
-        var lava = Zone("Lava", 65, 0.2f, 2, 0.4f, "fireDaiDamage");
+        var lava = Zone("Lava", 65, 0.2f, 1, 0.4f, "fireDaiDamage");
         lava.AddComponent<GroundYougan>();
         Zone("Hashi", 71, 1.5f, 2, 3, "hashi");
         Obj("IwaTrap", 80, 8).AddComponent<IwaTrap>();
         Zone("RockSound", 80, 1.5f, 2, 1, "OnSound");
         Zone("RockBreak", 80, 0.25f, 2, 0.5f, "rev");
         Checkpoint("Save35p2", 90, 1);
-        var yuka = Solid("Yuka", 96, 1.25f, 3, 0.5f, "MoveYuka").AddComponent<YukaMove>();
+        var yuka = Solid("Yuka", 96, 2.2f, 3, 0.5f, "MoveYuka").AddComponent<YukaMove>();
         yuka.moveX = 0.05f;
         yuka.maxCnt = 100;
         var blade = Zone("TrapYaiba", 104, 2.5f, 0.6f, 0.6f, "EatkM");
@@ -332,7 +332,7 @@ public static class Scenes
         var enemy = Body((boss ? "Boss" : "Enemy") + enemyNo, x, "EnemyBody").AddComponent<Enemy>();
         enemy.enemyNo = enemyNo;
         enemy.boss = boss;
-        enemy.hp = enemy.mHp = boss ? 150 : 30;
+        enemy.hp = enemy.mHp = boss ? 100 : 30;
         enemy.score = boss ? 5000 : 300;
         enemy.useGuard = enemyNo == 10;
         return enemy;

@@ -596,7 +596,7 @@ public class StageTests
 
         Transform blade = Play.Find("TrapYaiba").transform, lava = Play.Find("Lava").transform, yuka = Play.Find("Yuka").transform;
         float bladeY = blade.position.y, lavaX = lava.position.x, yukaX = yuka.position.x;
-        miko.transform.position = new Vector3(yukaX, 2.4f, 0);
+        miko.transform.position = new Vector3(yukaX, 3.3f, 0);
         p.Run(40);
         Assert.NotNull(miko.transform.parent);
         Assert.InRange(miko.transform.position.x - yuka.position.x, -0.2f, 0.2f);
