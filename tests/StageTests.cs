@@ -351,6 +351,15 @@ public class StageTests
         Assert.True(p.Printed("se21_money"));
         Assert.DoesNotContain(Engine.Objects, o => o.name.StartsWith("drop_"));
         Assert.Equal(" 1000", sm.supaTxt.text);
+        var drop = Spawn("Items/drop_superChat100", new Vector3(8, 2, 0)).GetComponent<Item>();
+        float top = 0;
+        for (int f = 0; f < 60; f++)
+        {
+            p.Run(1);
+            if (f > 30) top = System.Math.Max(top, drop.transform.position.y);
+        }
+        Assert.InRange(top, 0.05f, 0.3f);
+        Assert.True(drop.Cnt > 0);
         miko.hp = 40;
         Spawn("Items/item_potato", miko.transform.position);
         p.Run(5);
