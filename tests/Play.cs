@@ -63,10 +63,12 @@ public sealed class Play : IDisposable
         return Get<StageManager>();
     }
 
-    /// <summary>Takes the scene's enemies out, so one job can be watched alone.</summary>
-    public void NoEnemies()
+    public static IEnumerable<Enemy> Enemies => Engine.Objects.Select(o => o.GetComponent<Enemy>()).Where(e => e != null).ToArray();
+
+    /// <summary>Takes the scene's enemies out but one, so one job can be watched alone.</summary>
+    public void NoEnemies(Enemy keep = null)
     {
-        foreach (GameObject go in Engine.Objects.Where(o => o.GetComponent<Enemy>() != null).ToArray()) UnityEngine.Object.Destroy(go);
+        foreach (Enemy e in Enemies.Where(e => e != keep)) UnityEngine.Object.Destroy(e.gameObject);
         Run(1);
     }
 

@@ -73,8 +73,7 @@ public class StageTests
         using var p = new Play(null);
         StageManager sm = p.Stage(2);
         Enemy enemy = Play.Get<Enemy>();
-        foreach (Enemy other in Engine.Objects.Select(o => o.GetComponent<Enemy>()).Where(e => e != null && e != enemy).ToArray())
-            Object.Destroy(other.gameObject);
+        p.NoEnemies(enemy);
         enemy.transform.position = new Vector3(1.3f, 0, 0);
         enemy.hp = 100;
         p.Run(1);
@@ -303,10 +302,10 @@ public class StageTests
     {
         using var p = new Play(null);
         StageManager sm = p.Stage(1, false, ("Rank", 3));
-        Assert.All(Engine.Objects.Select(o => o.GetComponent<Enemy>()).Where(e => e != null && !e.boss), e => Assert.Equal(60, e.mHp));
+        Assert.All(Play.Enemies.Where(e => !e.boss), e => Assert.Equal(60, e.mHp));
 
         sm = p.Stage(1);
-        Enemy walker = Engine.Objects.Select(o => o.GetComponent<Enemy>()).First(e => e != null && !e.haikai);
+        Enemy walker = Play.Enemies.First(e => !e.haikai);
         walker.hp = 0;
         p.Run(3);
         Assert.Contains(Engine.Objects, o => o.name.StartsWith("drop_superChat") || o.name.StartsWith("item_potato"));
@@ -314,7 +313,7 @@ public class StageTests
         Assert.True(walker.gameObject == null || !Engine.Objects.Contains(walker.gameObject));
 
         Play.Miko.transform.position = new Vector3(48, 0.8f, 0);
-        Enemy patrol = Engine.Objects.Select(o => o.GetComponent<Enemy>()).First(e => e != null && e.haikai);
+        Enemy patrol = Play.Enemies.First(e => e.haikai);
         var sides = new System.Collections.Generic.List<float>();
         for (int f = 0; f < 900; f++)
         {
@@ -324,7 +323,7 @@ public class StageTests
         }
         Assert.True(sides.Count >= 3);
 
-        Enemy boss = Engine.Objects.Select(o => o.GetComponent<Enemy>()).First(e => e != null && e.boss);
+        Enemy boss = Play.Enemies.First(e => e.boss);
         Play.Miko.transform.position = new Vector3(128, 0.8f, 0);
         p.Run(5);
         Assert.True(sm.caution.activeSelf);
@@ -544,9 +543,8 @@ public class StageTests
     {
         using var p = new Play(null);
         StageManager sm = p.Stage(10, false, ("Score", 200000), ("Supachi", 0), ("StageMaxHit", 10));
-        Enemy peko = Engine.Objects.Select(o => o.GetComponent<Enemy>()).First(e => e != null && e.enemyNo == 16);
-        foreach (Enemy e in Engine.Objects.Select(o => o.GetComponent<Enemy>()).Where(e => e != null && e != peko).ToArray())
-            Object.Destroy(e.gameObject);
+        Enemy peko = Play.Enemies.First(e => e.enemyNo == 16);
+        p.NoEnemies(peko);
         peko.hp = 0;
         p.Run(2);
         Assert.True(sm.EndingTalk);
