@@ -151,13 +151,9 @@ namespace UnityEngine.InputSystem
 {
     public class InputAction
     {
-        public string name;
-
         public struct CallbackContext
         {
-            public InputAction action;
             public bool performed { get; internal set; }
-            public bool canceled => !performed;
         }
     }
 
@@ -178,7 +174,7 @@ namespace UnityEngine.InputSystem
         internal void Invoke(string action, bool performed)
         {
             if (!events.TryGetValue(action, out var list)) return;
-            var context = new InputAction.CallbackContext { action = new InputAction { name = action }, performed = performed };
+            var context = new InputAction.CallbackContext { performed = performed };
             foreach (var handler in list) handler(context);
         }
     }

@@ -186,7 +186,7 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame { }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Vector3 local;
         internal Quaternion rot = Quaternion.identity;
@@ -206,7 +206,6 @@ namespace UnityEngine
         public Vector3 eulerAngles { get => rot.eulerAngles; set => rot = Quaternion.Euler(value); }
         public Vector3 localScale { get => scale; set => scale = value; }
         public Vector3 up => rot * Vector3.up;
-        public int childCount => children.Count;
 
         /// <summary>Setting the parent keeps the world position, as Unity does by default.</summary>
         public Transform parent
@@ -234,8 +233,6 @@ namespace UnityEngine
         }
 
         public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => Rotate(new Vector3(x, y, z), relativeTo);
-
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
     }
 
     public class RectTransform : Transform

@@ -6,25 +6,16 @@ using UnityStub;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Acceleration }
 
     public class Rigidbody : Component
     {
         public Vector3 linearVelocity;
         public bool useGravity = true;
-        public float mass = 1f;
         internal Vector3 acceleration;
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-        {
-            switch (mode)
-            {
-                case ForceMode.Force: acceleration += force / mass; break;
-                case ForceMode.Acceleration: acceleration += force; break;
-                case ForceMode.Impulse: linearVelocity += force / mass; break;
-                case ForceMode.VelocityChange: linearVelocity += force; break;
-            }
-        }
+        /// <summary>An acceleration for the next physics step, on top of gravity.</summary>
+        public void AddForce(Vector3 force, ForceMode mode) => acceleration += force;
     }
 
     /// <summary>Present as a component only; nothing in the game moves a 2D body.</summary>
@@ -61,7 +52,6 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject;
-        public Collider collider;
     }
 
     public struct RaycastHit2D
@@ -187,7 +177,7 @@ namespace UnityEngine
                 }
 
             Report(triggers, overlapping, "OnTriggerEnter", "OnTriggerStay", "OnTriggerExit", (a, b) => b);
-            Report(contacts, touching, "OnCollisionEnter", null, "OnCollisionExit", (a, b) => new Collision { gameObject = b.gameObject, collider = b });
+            Report(contacts, touching, "OnCollisionEnter", null, "OnCollisionExit", (a, b) => new Collision { gameObject = b.gameObject });
         }
 
         static void Report(HashSet<(Collider, Collider)> known, HashSet<(Collider, Collider)> now, string enter, string stay, string exit,
