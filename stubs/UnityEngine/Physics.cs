@@ -138,9 +138,13 @@ namespace UnityEngine
         internal static void Step(float dt)
         {
             List<Collider> all = Colliders();
+            var body = new bool[all.Count];
             var statics = new List<Collider>();
-            foreach (Collider c in all)
-                if (!c.isTrigger && c.gameObject.GetComponent<Rigidbody>() == null) statics.Add(c);
+            for (int i = 0; i < all.Count; i++)
+            {
+                body[i] = all[i].gameObject.GetComponent<Rigidbody>() != null;
+                if (!all[i].isTrigger && !body[i]) statics.Add(all[i]);
+            }
 
             foreach (GameObject go in Engine.objects.ToArray())
             {
@@ -158,12 +162,7 @@ namespace UnityEngine
             var touching = new HashSet<(Collider, Collider)>();
             var overlapping = new HashSet<(Collider, Collider)>();
             var box = new Bounds[all.Count];
-            var body = new bool[all.Count];
-            for (int i = 0; i < all.Count; i++)
-            {
-                box[i] = all[i].bounds;
-                body[i] = all[i].gameObject.GetComponent<Rigidbody>() != null;
-            }
+            for (int i = 0; i < all.Count; i++) box[i] = all[i].bounds;
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
                 {
