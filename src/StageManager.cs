@@ -619,6 +619,7 @@ public class StageManager : MonoBehaviour
                     // still gets input.
                     Time.timeScale = 0;
                     pauseBg.gameObject.SetActive(true);
+                    pauseCursor.GetComponent<RectTransform>().anchoredPosition = new Vector3(-58.0f, -13.0f, 0.0f);
                 }
                 else if (pause)
                 {

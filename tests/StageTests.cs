@@ -435,7 +435,7 @@ public class StageTests
     }
 
     [Fact]
-    public void PauseStopsTimeAndItsMenuResumesOrGoesToTheTitle()
+    public void PauseStopsTimeAndItsMenuResumesFromTheResumeRowOrGoesToTheTitle()
     {
         using var p = new Play(null);
         StageManager sm = p.Stage(2);
@@ -449,9 +449,15 @@ public class StageTests
         p.Tap("B", 10);
         Assert.False(sm.pause);
         Assert.Equal(1f, Time.timeScale);
+        var cursor = (RectTransform)sm.pauseCursor.transform;
         p.Tap("ST", 10);
         p.Tap("Ddown", 10);
-        Assert.Equal(-51f, ((RectTransform)Play.Find("PauseCursor").transform).anchoredPosition.y);
+        Assert.Equal(-51f, cursor.anchoredPosition.y);
+        p.Tap("B", 10);
+        p.Tap("ST", 10);
+        Assert.True(sm.pause);
+        Assert.Equal(-13f, cursor.anchoredPosition.y);
+        p.Tap("Ddown", 10);
         p.Tap("Dup", 10);
         Assert.Equal(0, sm.pauseY);
         p.Tap("A", 10);
