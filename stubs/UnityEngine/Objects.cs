@@ -235,8 +235,9 @@ namespace UnityEngine
         public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => Rotate(new Vector3(x, y, z), relativeTo);
     }
 
+    /// <summary>Anchors sit at the parent's centre: the anchored position is the local position's x and y.</summary>
     public class RectTransform : Transform
     {
-        public Vector2 anchoredPosition;
+        public Vector2 anchoredPosition { get => local; set => local = new Vector3(value.x, value.y, local.z); }
     }
 }
