@@ -192,8 +192,11 @@ public class StageTests
         p.Run(30);
 
         Spawn("Effects/trapFire", miko.transform.position + Vector3.down * 0.5f);
+        float fireX = miko.transform.position.x;
         p.Run(2);
         Assert.Equal(86, miko.hp);
+        p.Run(3);
+        Assert.True(miko.transform.position.x != fireX && miko.transform.position.y > 0.85f);
         p.Run(60);
         int hp = miko.hp;
         miko.transform.position = new Vector3(Play.Find("Lava").transform.position.x, 0.8f, 0);
@@ -216,6 +219,8 @@ public class StageTests
         miko.transform.position = new Vector3(71, 2.5f, 0);
         p.Run(4);
         Assert.Equal(-4f, miko.GetComponent<Rigidbody>().linearVelocity.y, 1);
+        p.Run(8);
+        Assert.InRange(miko.transform.position.x, 71.1f, 71.5f);
     }
 
     [Fact]
