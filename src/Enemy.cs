@@ -2358,7 +2358,8 @@ public class Enemy : MonoBehaviour
                     }
                 }
                 // A heavy hit breaks the guard. It clears guardCnt and applies full damage and
-                // hit-stun. It still does not reset atkCnt and gives no combo update.
+                // hit-stun, ending any running attack as the other stunning hits do. It gives no
+                // combo update.
                 if (col.tag == "atkH" && mutekiCnt == 0)
                 {
                     CheckDistance();
@@ -2378,6 +2379,8 @@ public class Enemy : MonoBehaviour
                     {
                         rb.linearVelocity = new Vector3(rb.linearVelocity.x, 2.5f, 0);
                     }
+
+                    AtkReset();
                 }
                 if (col.tag == "atkU" && mutekiCnt == 0)
                 {
@@ -2419,6 +2422,7 @@ public class Enemy : MonoBehaviour
                 mutekiCnt = 5;
                 dmgCnt = 20;
                 guardCnt = 0;
+                AtkReset();
             }
             hp = hp - Mathf.FloorToInt(10 * mikoAtk);
             _miko.GetScore(200);
@@ -2466,9 +2470,9 @@ public class Enemy : MonoBehaviour
             }
         }
 
-        // Non-patrol walkers turn back at "rev" markers only while walking. haikaiCnt is set here
-        // but not checked in this branch.
-        if (other.tag == "rev" && haikai == false && dmgCnt == 0)
+        // Non-patrol walkers turn back at "rev" markers only while walking. The 16-frame haikaiCnt
+        // stops them from turning again while still inside the marker.
+        if (other.tag == "rev" && haikai == false && haikaiCnt == 0 && dmgCnt == 0)
         {
             if (enemyNo != 11)//キックは跳ね返りは除外
             {
@@ -2785,8 +2789,8 @@ public class Enemy : MonoBehaviour
             int itemBoost = _stageManager.hit;
             itemBoost = Mathf.FloorToInt(itemBoost * 0.2f);
             itemRnd = itemRnd + itemBoost + ((rank - 1) * 10);
-            // Same roll as ItemDrop, but the bands sit higher. A total of 101 or more matches no
-            // branch, so at high combo or rank some iterations drop nothing.
+            // Same roll as ItemDrop, but the bands sit higher. A total of 80 or more, however high
+            // combo and rank push it, drops the 10000 item.
             if (itemRnd < 50)
             {
                 // Each boss drop is scattered ±2 in x and 1–2 above the boss so the items do not
@@ -2801,7 +2805,7 @@ public class Enemy : MonoBehaviour
                 float ikRand2 = UnityEngine.Random.Range(1f, 2f);
                 DropSC5000(ikRand, ikRand2);
             }
-            else if (itemRnd < 101)
+            else
             {
                 float ikRand = UnityEngine.Random.Range(-2f, 2f);
                 float ikRand2 = UnityEngine.Random.Range(1f, 2f);

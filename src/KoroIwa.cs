@@ -47,13 +47,18 @@ public class KoroIwa : MonoBehaviour
             stop = true;
 
             Vector3 nowStop = new Vector3(0, 0, 0);
+            rb.linearVelocity = nowStop;
             return;
         }
 
  
-        stop = false;
-
+        // The first free frame gives back the velocity captured when the freeze began.
         Vector3 nowMove = new Vector3(force.x, force.y, 0);
+        if (stop)
+        {
+            rb.linearVelocity = nowMove;
+        }
+        stop = false;
 
     }
 

@@ -514,11 +514,11 @@ public class PlayerMiko : MonoBehaviour
 
         if(mutekiCnt > 0 && dmgCnt > 0 && isGround == false)
         {
-            LayerMask.NameToLayer("Muteki");
+            gameObject.layer = LayerMask.NameToLayer("Muteki");
         }
         else
         {
-            LayerMask.NameToLayer("Player");
+            gameObject.layer = LayerMask.NameToLayer("Player");
         }
 
         // Once no attack, buffer or skill counter is running, the attack state is cleared. This
@@ -1732,42 +1732,42 @@ public class PlayerMiko : MonoBehaviour
 
     void EfAtk01()
     {
-        Instantiate(SlaAtk01, transform.position + new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.identity);
+        Instantiate(SlaAtk01, transform.position + new Vector3(0, 0, transform.position.z), Quaternion.identity);
     }
 
     void EfAtk02()
     {
-        Instantiate(SlaAtk02, transform.position + new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.identity);
+        Instantiate(SlaAtk02, transform.position + new Vector3(0, 0, transform.position.z), Quaternion.identity);
     }
 
     void EfAtk03()
     {
-        Instantiate(SlaAtk03, transform.position + new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.identity);
+        Instantiate(SlaAtk03, transform.position + new Vector3(0, 0, transform.position.z), Quaternion.identity);
     }
 
     void EfAtkH()
     {
-        Instantiate(SlaAtkH, transform.position + new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.identity);
+        Instantiate(SlaAtkH, transform.position + new Vector3(0, 0, transform.position.z), Quaternion.identity);
     }
 
     void EfAtkU()
     {
-        Instantiate(SlaAtkU, transform.position + new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.identity);
+        Instantiate(SlaAtkU, transform.position + new Vector3(0, 0, transform.position.z), Quaternion.identity);
     }
 
     void EfJAtk01()
     {
-        Instantiate(SlaJAtk01, transform.position + new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.identity);
+        Instantiate(SlaJAtk01, transform.position + new Vector3(0, 0, transform.position.z), Quaternion.identity);
     }
 
     void EfJAtk02()
     {
-        Instantiate(SlaJAtk02, transform.position + new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.identity);
+        Instantiate(SlaJAtk02, transform.position + new Vector3(0, 0, transform.position.z), Quaternion.identity);
     }
 
     void EfJAtkS()
     {
-        Instantiate(SlaJAtkS, transform.position + new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.identity);
+        Instantiate(SlaJAtkS, transform.position + new Vector3(0, 0, transform.position.z), Quaternion.identity);
     }
 
     void KaihukuEffect(float x, float y)

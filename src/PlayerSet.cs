@@ -38,6 +38,8 @@ public class PlayerSet : MonoBehaviour
         {
             if (col.gameObject.CompareTag("MoveYuka"))
             {
+                // The helper made on landing goes with the player leaving it.
+                Destroy(transform.parent.gameObject);
                 this.transform.parent = null;
             }
         }

@@ -11,7 +11,7 @@ public static class ScreenshotUtility
     /// <param name="customName">保存ファイル名（省略可）</param>
     public static async void CaptureAsync(string customName = null)
     {
-        await Task.Yield(); // 次フレームまで待つ
+        await Awaitable.EndOfFrameAsync(); // 描画が終わるフレームの終わりまで待つ
         // 保存用テクスチャを作成
         Texture2D screenshot = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
         // The texture matches the screen size at capture time, and reading starts at the

@@ -712,9 +712,10 @@ public class TitleManager : MonoBehaviour
                     conY = 0;
                     resultObj.gameObject.SetActive(false);
                     configObj.gameObject.SetActive(false);
-                    // Leaving config writes the settings to the system file. DataSave also
-                    // rewrites whichever slot is currently loaded.
+                    // Leaving config writes the settings to the system file. The slot useFile
+                    // points to is read back first, so DataSave rewrites it with its own data.
                     SaveSystemFile();
+                    DataLoad();
                     DataSave();
                 }
                 break;
@@ -947,6 +948,7 @@ public class TitleManager : MonoBehaviour
         zanki = 3;
         stage = 1;
         maxHit = 0;
+        stageMaxHit = 0;
         checkPoint = 0;
         supachi = 0;
         shopInCounter = 0;

@@ -72,12 +72,12 @@ public class TrapYaiba : MonoBehaviour
         // 20.
         if(cnt < 20){
             mX += moveX * 0.05f;
-            if(mX > moveX){
+            if(Mathf.Abs(mX) > Mathf.Abs(moveX)){
                 mX = moveX;
             }
 
             mY += moveY * 0.05f;
-            if(mY > moveY){
+            if(Mathf.Abs(mY) > Mathf.Abs(moveY)){
                 mY = moveY;
             }
         }
@@ -85,12 +85,12 @@ public class TrapYaiba : MonoBehaviour
         // In the last 20 frames of the cycle speed falls back towards 0.
         if(cnt > maxCnt - 20){
             mX -= moveX * 0.05f;
-            if(mX < 0){
+            if(mX * moveX < 0){
                 mX = 0;
             }
 
             mY -= moveY * 0.05f;
-            if(mY < 0){
+            if(mY * moveY < 0){
                 mY = 0;
             }
         }

@@ -64,24 +64,24 @@ public class YukaMove : MonoBehaviour
         // Ramp up over the first 20 frames (20 × 0.05 = full speed) and down over the last 20.
         if(cnt < 20){
             mX += moveX * 0.05f;
-            if(mX > moveX){
+            if(Mathf.Abs(mX) > Mathf.Abs(moveX)){
                 mX = moveX;
             }
 
             mY += moveY * 0.05f;
-            if(mY > moveY){
+            if(Mathf.Abs(mY) > Mathf.Abs(moveY)){
                 mY = moveY;
             }
         }
 
         if(cnt > maxCnt - 20){
             mX -= moveX * 0.05f;
-            if(mX < 0){
+            if(mX * moveX < 0){
                 mX = 0;
             }
 
             mY -= moveY * 0.05f;
-            if(mY < 0){
+            if(mY * moveY < 0){
                 mY = 0;
             }
         }

@@ -74,7 +74,7 @@ public class RuleTests
     }
 
     [Fact]
-    public void DropsClimbWithComboAndBossDropsFallOutPast100()
+    public void DropsClimbWithComboAndBossDropsTopOutPast100()
     {
         using var p = new Play(null);
         StageManager sm = p.Stage(3);
@@ -87,9 +87,10 @@ public class RuleTests
         enemy.st = 3;
         Play.Call(enemy, "BossDrop");
         Assert.Equal(8, Drops("drop_superChat3000") + Drops("drop_superChat5000") + Drops("drop_superChat10000"));
+        int top = Drops("drop_superChat10000");
         sm.hit = 600;
         Play.Call(enemy, "BossDrop");
-        Assert.Equal(8, Drops("drop_superChat"));
+        Assert.Equal((16, top + 8), (Drops("drop_superChat"), Drops("drop_superChat10000")));
     }
 
     [Fact]

@@ -74,7 +74,8 @@ public class StageTests
         StageManager sm = p.Stage(2);
         Enemy enemy = Play.Get<Enemy>();
         p.NoEnemies(enemy);
-        enemy.transform.position = new Vector3(1.3f, 0, 0);
+        Play.Miko.transform.position = new Vector3(5, 0.8f, 0);
+        enemy.transform.position = new Vector3(6.3f, 0, 0);
         enemy.hp = 100;
         p.Run(1);
         bool stopped = false;
@@ -85,6 +86,8 @@ public class StageTests
             {
                 p.Run(1);
                 stopped |= Time.timeScale == 0;
+                foreach (GameObject slash in Play.Named("Slash"))
+                    Assert.InRange(slash.transform.position.x - Play.Miko.transform.position.x, -0.5f, 0.5f);
             }
         }
         Assert.Equal(100 - 10 - 10 - 15, enemy.hp);
@@ -100,6 +103,19 @@ public class StageTests
         Assert.Equal("atkJump01", Play.Anim(Play.Miko));
         p.Run(sm.maxComboLim);
         Assert.False(sm.comboLimitObj.activeSelf);
+
+        // A stunning hit ends a running attack pattern: the 35P's, and a heavy one through guard.
+        Enemy jumper = Scenes.Enemy(10, Play.Miko.transform.position.x + 1.5f, false);
+        p.Run(1);
+        jumper.hp = 1000;
+        foreach (string hit in new[] { "Atk35P", "AtkH" })
+        {
+            for (int f = 0; f < 200 && !(jumper.atkCnt > 0 && jumper.guardCnt > 0 && jumper.mutekiCnt == 0); f++) p.Run(1);
+            Object.Instantiate((GameObject)Resources.Load("Prefabs/Effects/" + hit), jumper.transform.position, Quaternion.identity);
+            p.Run(3);
+            Assert.True(jumper.dmgCnt > 0);
+            Assert.Equal(0, jumper.atkCnt);
+        }
     }
 
     [Fact]
@@ -602,6 +618,13 @@ public class StageTests
         Assert.True(p.Printed("se30_fire"));
 
         miko.transform.position = new Vector3(75, 0.8f, 0);
+        p.Run(10);
+        Transform iwa = Play.Named("IwaTrap(Clone)").Single().transform;
+        float iwaY = iwa.position.y;
+        sm.talkEvent = true;
+        p.Run(15);
+        Assert.InRange(iwa.position.y, iwaY - 0.3f, iwaY);
+        sm.talkEvent = false;
         bool rock = false;
         for (int f = 0; f < 60; f++)
         {

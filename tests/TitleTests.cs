@@ -105,7 +105,13 @@ public class TitleTests
     public void ConfigVolumesAndControllerAreSavedAndComeBack()
     {
         using var p = new Play();
+        Play.Save(1, ("Stage", 5));
+        p.Start("Title");
         TitleManager tm = Title(p);
+        p.Tap("A");
+        p.Tap("A");
+        p.Tap("Dright");
+        p.Tap("A");
         for (int i = 0; i < 3; i++) p.Tap("Dright", 8);
         p.Tap("A");
         Assert.True(tm.configObj.activeSelf);
@@ -123,6 +129,7 @@ public class TitleTests
         p.Tap("Ddown");
         p.Tap("A");
         Assert.False(tm.configObj.activeSelf);
+        Assert.Equal(5, Play.Load(1, "Stage", 0));
 
         p.Start("Title");
         tm = Title(p);
@@ -190,6 +197,7 @@ public class TitleTests
             p.Tap("F1", 2);
             Engine.Drain();
             Assert.Equal(3, p.Lines.Count(l => l.Contains("log スクショ保存完了")));
+            Assert.False(p.Printed("error ReadPixels"));
             string[] files = Directory.GetFiles(Path.Combine(p.Dir, "SS"), "*.png");
             Assert.Contains(files, f => Path.GetFileName(f).StartsWith("pmwss_"));
             Assert.Contains(files, f => Path.GetFileName(f).StartsWith("Screenshot_"));

@@ -1,5 +1,6 @@
 // Stand-in for Unity's object model (UnityEngine): Object, GameObject, Component, Behaviour,
-// MonoBehaviour, Transform and RectTransform, with Instantiate, Destroy and GameObject.Find.
+// MonoBehaviour, Transform and RectTransform, with Instantiate, Destroy and GameObject.Find, and the
+// coroutine and async waits.
 // The frame loop that drives them is UnityStub.Engine.
 using System;
 using System.Collections;
@@ -185,6 +186,26 @@ namespace UnityEngine
     public sealed class Coroutine { }
 
     public sealed class WaitForEndOfFrame { }
+
+    /// <summary>What an async script awaits to go on at a point of the frame loop; here only the end
+    /// of the frame, where the continuation runs as WaitForEndOfFrame coroutines do.</summary>
+    public sealed class Awaitable : System.Runtime.CompilerServices.INotifyCompletion
+    {
+        Action continuation;
+
+        public static Awaitable EndOfFrameAsync()
+        {
+            var a = new Awaitable();
+            Engine.endOfFrameWaits.Add(a);
+            return a;
+        }
+
+        public Awaitable GetAwaiter() => this;
+        public bool IsCompleted => false;
+        public void GetResult() { }
+        public void OnCompleted(Action continuation) => this.continuation = continuation;
+        internal void Complete() => continuation?.Invoke();
+    }
 
     public class Transform : Component
     {

@@ -47,6 +47,7 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Engine.Print("log " + message);
+        public static void LogError(object message) => Engine.Print("error " + message);
     }
 
     public static class Resources
@@ -73,8 +74,12 @@ namespace UnityEngine
         }
 
         /// <summary>Copies the screen into the texture. No renderer runs here, so the screen is blank
-        /// (black).</summary>
-        public void ReadPixels(Rect source, int destX, int destY) => Array.Clear(rgb);
+        /// (black). As in Unity, the screen can only be read once the frame is drawn.</summary>
+        public void ReadPixels(Rect source, int destX, int destY)
+        {
+            if (Engine.drawn) Array.Clear(rgb);
+            else Debug.LogError("ReadPixels was called to read pixels from system frame buffer, while not inside drawing frame.");
+        }
 
         public void Apply() { }
 
