@@ -111,7 +111,7 @@ public class StageTests
         foreach (string hit in new[] { "Atk35P", "AtkH" })
         {
             for (int f = 0; f < 200 && !(jumper.atkCnt > 0 && jumper.guardCnt > 0 && jumper.mutekiCnt == 0); f++) p.Run(1);
-            Object.Instantiate((GameObject)Resources.Load("Prefabs/Effects/" + hit), jumper.transform.position, Quaternion.identity);
+            Spawn("Effects/" + hit, jumper.transform.position);
             p.Run(3);
             Assert.True(jumper.dmgCnt > 0);
             Assert.Equal(0, jumper.atkCnt);
