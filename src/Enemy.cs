@@ -605,14 +605,14 @@ public class Enemy : MonoBehaviour
         // velocity is forced to 0 to keep movement on the 2D plane.
         rb.linearVelocity = new Vector3(LR * speed, rb.linearVelocity.y, 0);
 
-        float LocalPoint = transform.localPosition.y;
+        float enY = transform.localPosition.y;
         // Flying types flap upward only while below maxYline. The flap cooldown is 13 frames, so
         // height oscillates around that line.
         if (patapata == true)
         {
             if (pataCnt == 0)
             {
-                if (maxYline > LocalPoint)
+                if (maxYline > enY)
                 {
                     rb.linearVelocity = new Vector3(rb.linearVelocity.x, 3, 0);
                     pataCnt = 13;
@@ -693,7 +693,6 @@ public class Enemy : MonoBehaviour
             }
         }
         //--単純な行動ここまで
-        int cnt;
 
         //　以下から独自の行動
         if (atkCnt > 0 && dmgCnt == 0)
@@ -713,8 +712,7 @@ public class Enemy : MonoBehaviour
             //-- 攻撃パターン１、ジンプ
             if (atkPtn == 1)
             {
-                cnt = atkCnt;
-                switch (cnt)
+                switch (atkCnt)
                 {
                     // Started at 121, so the first tick lands on 120. Guard is held for 45 frames
                     // during the wind-up. The hitbox spawns on frame 50. Below 45 the enemy idles
@@ -747,8 +745,7 @@ public class Enemy : MonoBehaviour
             //-- 攻撃パターン２、犬吠え遠距離
             if (atkPtn == 2)
             {
-                cnt = atkCnt;
-                switch (cnt)
+                switch (atkCnt)
                 {
                     case 150:
                         AnimNow = 0;
@@ -789,8 +786,7 @@ public class Enemy : MonoBehaviour
             //-- 攻撃パターン３、ねこ　遠距離爆弾
             if (atkPtn == 3)
             {
-                cnt = atkCnt;
-                switch (cnt)
+                switch (atkCnt)
                 {
                     case 120:
                         CheckDistance();
@@ -821,8 +817,7 @@ public class Enemy : MonoBehaviour
             //-- 攻撃パターン５　宇宙　接近レーザー
             if (atkPtn == 5)
             {
-                cnt = atkCnt;
-                switch (cnt)
+                switch (atkCnt)
                 {
                     // Started at 400. Frame 281 shows the charge effect one frame before the
                     // attack animation on frame 280. Four lasers fire two frames apart from 240 to
@@ -881,8 +876,7 @@ public class Enemy : MonoBehaviour
             //-- 攻撃パターン６、草刈？はつみ　近距離パンチ
             if (atkPtn == 6)
             {
-                cnt = atkCnt;
-                switch (cnt)
+                switch (atkCnt)
                 {
                     // Two punches: the first on frame 78, the second on 42. Each is preceded by
                     // re-facing the player, so the second punch can turn around.
@@ -922,8 +916,7 @@ public class Enemy : MonoBehaviour
             //-- 攻撃パターン７、ゴーレム近距離
             if (atkPtn == 7)
             {
-                cnt = atkCnt;
-                switch (cnt)
+                switch (atkCnt)
                 {
                     // Started at 565 and counting down, so this list reads bottom-to-top in time:
                     // warning on 475, combo from 446 to 421, walk-in on 291, sweeping kick on 235,
@@ -1069,8 +1062,7 @@ public class Enemy : MonoBehaviour
             //-- 攻撃パターン８、魔法使い遠距離地中から魔法
             if (atkPtn == 8)
             {
-                cnt = atkCnt;
-                switch (cnt)
+                switch (atkCnt)
                 {
 
                     // Frame 300 only idles, then on 240 the wizard warps. Each point has about a
@@ -1141,8 +1133,7 @@ public class Enemy : MonoBehaviour
                 //＞魔法攻撃パターン１＞
                 if (wizAtk == 1)
                 {
-                    cnt = atkCnt;
-                    switch (cnt)
+                    switch (atkCnt)
                     {
                         case 180:
                             CheckDistance();
@@ -1183,8 +1174,7 @@ public class Enemy : MonoBehaviour
                 //＞魔法攻撃パターン２＞
                 if (wizAtk == 2)
                 {
-                    cnt = atkCnt;
-                    switch (cnt)
+                    switch (atkCnt)
                     {
 
                         case 180:
@@ -1222,8 +1212,7 @@ public class Enemy : MonoBehaviour
                 //＞魔法攻撃パターン３＞ここから
                 if (wizAtk == 3)
                 {
-                    cnt = atkCnt;
-                    switch (cnt)
+                    switch (atkCnt)
                     {
 
                         case 180:
@@ -1260,8 +1249,7 @@ public class Enemy : MonoBehaviour
 
             if (atkPtn == 9)
             {
-                cnt = atkCnt;
-                switch (cnt)
+                switch (atkCnt)
                 {
 
                     case 180:
@@ -1354,8 +1342,7 @@ public class Enemy : MonoBehaviour
             //１０１０１０１０
             if (atkPtn == 10)
             {
-                cnt = atkCnt;
-                switch (cnt)
+                switch (atkCnt)
                 {
 
                     case 180:
@@ -1435,8 +1422,7 @@ public class Enemy : MonoBehaviour
             //１１１１１１１１１１１
             if (atkPtn == 11)
             {
-                cnt = atkCnt;
-                switch (cnt)
+                switch (atkCnt)
                 {
 
                     // The same skip as in patterns 9 and 10: started at 195, it jumps to 135, so
@@ -1514,8 +1500,7 @@ public class Enemy : MonoBehaviour
             //１２　最終攻撃　ゴーグル
             if (atkPtn == 12)
             {
-                cnt = atkCnt;
-                switch (cnt)
+                switch (atkCnt)
                 {
 
                     case 224:
@@ -2666,7 +2651,7 @@ public class Enemy : MonoBehaviour
     void Shot03(float x, float y)
     {
         Instantiate(bazSmoke, transform.position + new Vector3(x, y, transform.position.z - 0.1f), Quaternion.identity);
-        GameObject tamaEx = Instantiate(tama03, transform.position + new Vector3(x, y, transform.position.z - 0.1f), Quaternion.identity);
+        Instantiate(tama03, transform.position + new Vector3(x, y, transform.position.z - 0.1f), Quaternion.identity);
     }
 
     void GolemEf01(float x, float y)
@@ -2699,7 +2684,7 @@ public class Enemy : MonoBehaviour
 
     void WarpEf(float x, float y)
     {
-        GameObject efEx = Instantiate(warpEf, transform.position + new Vector3(x, y, transform.position.z - 0.1f), Quaternion.identity);
+        Instantiate(warpEf, transform.position + new Vector3(x, y, transform.position.z - 0.1f), Quaternion.identity);
     }
 
 
