@@ -71,6 +71,6 @@ public class IwaTrap : MonoBehaviour
     void IwaSummon()
     {
         // The z offset doubles the trap's own z position.
-        GameObject token = (GameObject)Instantiate(iwaTrap, transform.position + new Vector3(0, 0, transform.position.z), Quaternion.identity);
+        Instantiate(iwaTrap, transform.position + new Vector3(0, 0, transform.position.z), Quaternion.identity);
     }
 }

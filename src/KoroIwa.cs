@@ -69,7 +69,7 @@ public class KoroIwa : MonoBehaviour
 
     void TankDeadEf()
     {
-        GameObject ef = (GameObject)Instantiate(tankDead, transform.position + new Vector3(0, 0, transform.position.z), Quaternion.identity);
+        Instantiate(tankDead, transform.position + new Vector3(0, 0, transform.position.z), Quaternion.identity);
     }
 
     void OnTriggerEnter(Collider other)

@@ -899,46 +899,46 @@ public class Save35p : MonoBehaviour
 
     private void EatkS(float x, float y)
     {
-        GameObject atk = (GameObject)Instantiate(eAtkS,
+        Instantiate(eAtkS,
             this.transform.position + new Vector3(x, y, this.transform.position.z),
             Quaternion.identity);
     }
     private void EatkM(float x, float y)
     {
-        GameObject atk = (GameObject)Instantiate(eAtkM,
+        Instantiate(eAtkM,
             this.transform.position + new Vector3(x, y, this.transform.position.z),
             Quaternion.identity);
     }
     private void EatkH(float x, float y)
     {
-        GameObject atk = (GameObject)Instantiate(eAtkH,
+        Instantiate(eAtkH,
             this.transform.position + new Vector3(x, y, this.transform.position.z),
             Quaternion.identity);
     }
     private void DeadEf(float x, float y)
     {
-        GameObject atk = (GameObject)Instantiate(efDead,
+        Instantiate(efDead,
             this.transform.position + new Vector3(x, y, this.transform.position.z),
             Quaternion.identity);
     }
     private void HitEfS()
     {
-        GameObject atk = (GameObject)Instantiate(hitEfS, hitPos, Quaternion.identity);
-        GameObject atk2 = (GameObject)Instantiate(hitBgEfS, hitPos, Quaternion.identity);
+        Instantiate(hitEfS, hitPos, Quaternion.identity);
+        Instantiate(hitBgEfS, hitPos, Quaternion.identity);
     }
     private void HitEfH()
     {
-        GameObject atk = (GameObject)Instantiate(hitEfH, hitPos, Quaternion.identity);
-        GameObject atk2 = (GameObject)Instantiate(hitBgEfH, hitPos, Quaternion.identity);
+        Instantiate(hitEfH, hitPos, Quaternion.identity);
+        Instantiate(hitBgEfH, hitPos, Quaternion.identity);
     }
     private void GuardEf()
     {
-        GameObject atk = (GameObject)Instantiate(guardEf, hitPos, Quaternion.identity);
+        Instantiate(guardEf, hitPos, Quaternion.identity);
     }
 
     private void Tame01(float x, float y)
     {
-        GameObject atk = (GameObject)Instantiate(tame01,
+        GameObject atk = Instantiate(tame01,
             this.transform.position + new Vector3(x, y, this.transform.position.z),
             Quaternion.identity);
 
@@ -946,7 +946,7 @@ public class Save35p : MonoBehaviour
     }
     private void Shot01(float x, float y)
     {
-        GameObject atk = (GameObject)Instantiate(tama01,
+        GameObject atk = Instantiate(tama01,
             this.transform.position + new Vector3(x, y, this.transform.position.z),
             Quaternion.identity);
 
@@ -954,7 +954,7 @@ public class Save35p : MonoBehaviour
     }
     private void TankDeadEf()
     {
-        GameObject atk = (GameObject)Instantiate(tankDead,
+        Instantiate(tankDead,
             this.transform.position + new Vector3(0, 0, this.transform.position.z),
             Quaternion.identity);
     }

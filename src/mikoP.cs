@@ -215,12 +215,12 @@ public class mikoP : MonoBehaviour
 
     void mikoPatk(float x, float y)
     {
-        GameObject token = (GameObject)Instantiate(atk35p, transform.position + new Vector3(x, y, transform.position.z), Quaternion.identity);
+        Instantiate(atk35p, transform.position + new Vector3(x, y, transform.position.z), Quaternion.identity);
     }
 
     void mikoPeffect(float x, float y)
     {
-        GameObject token = (GameObject)Instantiate(ef35p, transform.position + new Vector3(x, y, transform.position.z), Quaternion.identity);
+        Instantiate(ef35p, transform.position + new Vector3(x, y, transform.position.z), Quaternion.identity);
     }
 
 
