@@ -1427,13 +1427,10 @@ public class PlayerMiko : MonoBehaviour
                     AtkM(0.7f * LR, -0.2f);
                 }
 
-                // Landing ends strongJ at once. The invulnerability count is kept across the
-                // reset.
+                // Landing ends strongJ at once.
                 if(isGround == true)
                 {
-                    int seven = mutekiCnt;
                     AtkReset();
-                    mutekiCnt = seven;
                 }
                 senCnt = 0;
                 break;

@@ -60,8 +60,7 @@ public class ShopItem : MonoBehaviour
                 {
                     miko.GetComponent<PlayerMiko>().supachi -= 2000;
                     // Heals a tenth of max HP rounded down, e.g. mhp 95 heals 9.
-                    int mhp_0 = Mathf.FloorToInt(mhp * 0.1f);
-                    miko.GetComponent<PlayerMiko>().hp += mhp_0;
+                    miko.GetComponent<PlayerMiko>().hp += Mathf.FloorToInt(mhp * 0.1f);
                     shop35p.GetComponent<Shop35P>().sold01 = true;
                     muteki = true;
                     PlaySe(22);
@@ -75,8 +74,7 @@ public class ShopItem : MonoBehaviour
                 {
                     miko.GetComponent<PlayerMiko>().supachi -= 10000;
                     // Heals half of max HP rounded down, e.g. mhp 95 heals 47.
-                    int hp_0 = Mathf.FloorToInt(mhp * 0.5f);
-                    miko.GetComponent<PlayerMiko>().hp += hp_0;
+                    miko.GetComponent<PlayerMiko>().hp += Mathf.FloorToInt(mhp * 0.5f);
                     shop35p.GetComponent<Shop35P>().sold01 = true;
                     muteki = true;
                     PlaySe(22);

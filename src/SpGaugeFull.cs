@@ -23,7 +23,7 @@ public class SpGaugeFull : MonoBehaviour
     void Update()
     {
         mp = stageManager.GetComponent<StageManager>().mp;
-        if(mp < (int)per)
+        if(mp < per)
         {
             a = 0;
             GetComponent<Image>().color = new Color(1, 1, 1, a);//透明度を変更して明るく発光

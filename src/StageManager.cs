@@ -1682,13 +1682,13 @@ public class StageManager : MonoBehaviour
                         + "\n\nAtkLv " + atk.ToString("n2");
         // The SP label is scaled by 2, so half of mmp reads as 100%. With mmp 200, mp 100 shows
         // 100% and mp 200 shows 200%.
-        spText.text = Mathf.FloorToInt(((float)mp * 2f / (float)mmp) * 100f) + "%";
+        spText.text = Mathf.FloorToInt((mp * 2f / mmp) * 100f) + "%";
 
         int umeTime = Mathf.CeilToInt(stageTime / 30);
         TxtTime.text = umeTime +"";
 
-        hpGauge.fillAmount = ((float)hp / (float)mhp);
-        spGauge.fillAmount = ((float)mp / (float)mmp);
+        hpGauge.fillAmount = ((float)hp / mhp);
+        spGauge.fillAmount = ((float)mp / mmp);
 
 
         if (comboIn)
@@ -1710,7 +1710,7 @@ public class StageManager : MonoBehaviour
                 comboIn = false;
             }
 
-            comboLimit.fillAmount = ((float)comboCnt / (float)maxComboLim);
+            comboLimit.fillAmount = ((float)comboCnt / maxComboLim);
 
             hitText.text = hit + "HIT\n　COMBO!";
             scoreBonusText.text = "SCORE BONUS x" + comboBonus.ToString("N2");
@@ -1732,7 +1732,7 @@ public class StageManager : MonoBehaviour
         {
             caution.gameObject.SetActive(true);
             bossGaugeOya.gameObject.SetActive(true);
-            eHpGauge.fillAmount = ((float)bossHp / (float)bossMhp);
+            eHpGauge.fillAmount = ((float)bossHp / bossMhp);
 
             if (bossHp < 1)
             {
@@ -1985,8 +1985,7 @@ public class StageManager : MonoBehaviour
             return;
         }
 
-        string s = talkMsg[talkNo].Substring(0, paraCnt);
-        talkText.text = s;
+        talkText.text = talkMsg[talkNo].Substring(0, paraCnt);
 
         if (paraCnt < maxPara)
         {
