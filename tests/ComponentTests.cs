@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityStub;
 using Xunit;
 
-/// <summary>Sound, the camera magnets (S18, S19) and the components no scene places (C1-C5).</summary>
+/// <summary>Sound, the camera magnets and the components no scene places.</summary>
 public class ComponentTests
 {
     [Fact]

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityStub;
 using Xunit;
 
-/// <summary>The stage jobs (S1-S19), each through a stage scene of the start.</summary>
+/// <summary>The stage jobs, each through a stage scene of the start.</summary>
 public class StageTests
 {
     [Fact]

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityStub;
 using Xunit;
 
-/// <summary>The title scene's jobs (T1-T8), driven through its PlayerInput and keys.</summary>
+/// <summary>The title scene's jobs, driven through its PlayerInput and keys.</summary>
 public class TitleTests
 {
     static TitleManager Title(Play p)
@@ -100,7 +100,7 @@ public class TitleTests
         Assert.Equal(0, tm.MenuNum);
     }
 
-    /// <summary>Issue 6: the volumes set in Config come back on the next start.</summary>
+    /// <summary>The volumes set in Config come back on the next start.</summary>
     [Fact]
     public void ConfigVolumesAndControllerAreSavedAndComeBack()
     {
