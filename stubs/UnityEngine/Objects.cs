@@ -63,7 +63,6 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool active = true;
-        internal bool awake;
         internal bool inScene;
         Transform t;
 
